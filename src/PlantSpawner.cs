@@ -1,0 +1,75 @@
+/*
+ * Scatters plant patches over the sphere, in the editor or at runtime. Setting GO makes the next
+ * Update spawn once and then clear the flag. SpawnPlants samples one ground point per patch and
+ * instantiates the plant prefab there, parented under this object with a small random scale.
+ */
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class PlantSpawner : MonoBehaviour
+{
+	public int patches = 3;
+	public Vector2 plantsPerPatch;
+	public GameObject plant;
+	public float minAltitude, maxAltitude, patchOff = 1;
+	public bool GO;
+	List<Vector3> patchPoints = new List<Vector3>();
+	// Use this for initialization
+	void Start()
+	{
+
+	}
+
+	void SpawnPlants()
+	{
+		for (int i = 0; i != patches; i++)
+		{
+			patchPoints.Add(GetRandomPointAboveWater());
+			
+		}
+
+		foreach(Vector3 point in patchPoints)
+		{
+			Vector3 p = point;
+			// A zero point marks a sample that fell at or below minAltitude, so it is skipped.
+			if (p == Vector3.zero)
+			{
+				continue;
+			}
+			GameObject p1 = Instantiate(plant, p , Quaternion.identity);
+			p1.transform.LookAt(Vector3.zero);
+			p1.transform.RotateAround(plant.transform.position, plant.transform.position.normalized, UnityEngine.Random.Range(0, 360f));
+			p1.transform.parent = transform;
+			p1.transform.localScale *= UnityEngine.Random.Range(0.9f, 1.1f);
+		}
+	}
+
+	Vector3 GetRandomPointAboveWater(int iteration = 0)
+	{
+		// Casts from a random point on a sphere of radius 20 straight back toward the centre; if
+		// nothing is hit, the point stays zero and is rejected.
+		Vector3 p = UnityEngine.Random.onUnitSphere * 20;
+		Debug.Log("random sky point:" + p);
+		RaycastHit site;
+		Physics.Raycast(p, p.normalized * -1, out site);
+		Vector3 point = site.point;
+		Debug.Log(point.magnitude);
+		if (point.magnitude > minAltitude)
+		{
+			return point;
+		}
+		return Vector3.zero;
+	}
+	// Update is called once per frame
+	void Update()
+	{
+		if (GO)
+		{
+			SpawnPlants();
+			GO = false;
+		}
+
+	}
+}
