@@ -24,6 +24,7 @@ public class PlantSpawner : MonoBehaviour
 
 	void SpawnPlants()
 	{
+		patchPoints.Clear();
 		for (int i = 0; i != patches; i++)
 		{
 			patchPoints.Add(GetRandomPointAboveWater());
