@@ -33,8 +33,8 @@ public class DataDisplay : MonoBehaviour
 	{
 		if (curData != null)
 		{
-			Vector2 temp = Camera.main.WorldToViewportPoint(curData.transform.position);
-			if (Mathf.Abs(temp.x) > 1 || Mathf.Abs(temp.y) > 1)
+			Vector3 temp = Camera.main.WorldToViewportPoint(curData.transform.position);
+			if (temp.x < 0 || temp.x > 1 || temp.y < 0 || temp.y > 1 || temp.z < 0)
 			{
 				curData = null;
 			}

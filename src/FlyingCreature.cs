@@ -127,7 +127,7 @@ public class FlyingCreature : MonoBehaviour {
 		{
 			amtTurned += Time.deltaTime * turnSpeed;
 			Quaternion rot = rBody.rotation;
-			rot *= Quaternion.Euler(transform.up * Time.deltaTime * turnSpeed);
+			rot *= Quaternion.Euler(Vector3.up * Time.deltaTime * turnSpeed);
 			rBody.MoveRotation(rot);
 		}
 	}

@@ -13,7 +13,7 @@ public class PlantPlacer : MonoBehaviour {
 		transform.RotateAround(transform.position, transform.forward, UnityEngine.Random.Range(0, 360f));
 
 		RaycastHit site;
-		if (Physics.Raycast(transform.position, transform.forward, out site, LayerMask.NameToLayer("Ground")))
+		if (Physics.Raycast(transform.position, transform.forward, out site, Mathf.Infinity, LayerMask.GetMask("Ground")))
 		{
 			transform.position = site.point;
 			Debug.Log("HIT THE GROUND");

@@ -41,7 +41,7 @@ public class PlantSpawner : MonoBehaviour
 			}
 			GameObject p1 = Instantiate(plant, p , Quaternion.identity);
 			p1.transform.LookAt(Vector3.zero);
-			p1.transform.RotateAround(plant.transform.position, plant.transform.position.normalized, UnityEngine.Random.Range(0, 360f));
+			p1.transform.RotateAround(p1.transform.position, p1.transform.position.normalized, UnityEngine.Random.Range(0, 360f));
 			p1.transform.parent = transform;
 			p1.transform.localScale *= UnityEngine.Random.Range(0.9f, 1.1f);
 		}

@@ -103,7 +103,7 @@ public class SwimmingCreature : MonoBehaviour
 		// The probe point is two speed units ahead of the body and half a unit above it; the ray
 		// goes back toward the world centre to find the ground beneath it.
 		Vector3 raycastLoc = transform.position + transform.forward*movementSpeed*2 + transform.up * 0.5f;
-		Physics.Raycast(raycastLoc, raycastLoc.normalized * -1, out site, LayerMask.NameToLayer("Ground"));
+		Physics.Raycast(raycastLoc, raycastLoc.normalized * -1, out site, Mathf.Infinity, LayerMask.GetMask("Ground"));
 		raycastLoc = site.point;
 		// Ground farther from the centre than swimDepth means land ahead, so the creature does not
 		// advance this step and the turn budget resets, which keeps it turning.
@@ -124,7 +124,7 @@ public class SwimmingCreature : MonoBehaviour
 		{
 			amtTurned += Time.deltaTime * turnSpeed;
 			Quaternion rot = rBody.rotation;
-			rot *= Quaternion.Euler(transform.up * Time.deltaTime * turnSpeed);
+			rot *= Quaternion.Euler(Vector3.up * Time.deltaTime * turnSpeed);
 			rBody.MoveRotation(rot);
 		}
 	}
@@ -179,7 +179,7 @@ public class SwimmingCreature : MonoBehaviour
 		Vector3 raycastLoc = transform.position + transform.forward * movementSpeed * Time.deltaTime + transform.up*0.5f;
 
 		Gizmos.DrawWireSphere(raycastLoc, 0.1f);
-		Physics.Raycast(raycastLoc, raycastLoc.normalized * -1, out site, LayerMask.NameToLayer("Ground"));
+		Physics.Raycast(raycastLoc, raycastLoc.normalized * -1, out site, Mathf.Infinity, LayerMask.GetMask("Ground"));
 		raycastLoc = site.point;
 		Gizmos.DrawWireSphere(raycastLoc, 0.1f);
 	}

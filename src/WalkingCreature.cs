@@ -100,7 +100,7 @@ public class WalkingCreature : MonoBehaviour {
 		float turnMult = 1;
 		RaycastHit site;
 		Vector3 raycastLoc = transform.position + transform.forward * movementSpeed * 2 + transform.up * 0.5f;
-		Physics.Raycast(raycastLoc, raycastLoc.normalized * -1, out site, LayerMask.NameToLayer("Ground"));
+		Physics.Raycast(raycastLoc, raycastLoc.normalized * -1, out site, Mathf.Infinity, LayerMask.GetMask("Ground"));
 		raycastLoc = site.point;
 		// Ground nearer the centre than GlobalConst.WATERALT counts as water: the body's velocity
 		// is zeroed and a full 180 turn budget is queued.
@@ -123,11 +123,11 @@ public class WalkingCreature : MonoBehaviour {
 			
 		}
 
-		if (amtTurned < turnAmt)
+		if (amtTurned < Mathf.Abs(turnAmt))
 		{
 			amtTurned += Time.deltaTime * turnSpeed* turnMult;
 			Quaternion rot = rBody.rotation;
-			rot *= Quaternion.Euler(transform.up * Time.deltaTime * turnSpeed);
+			rot *= Quaternion.Euler(Vector3.up * Time.deltaTime * turnSpeed * Mathf.Sign(turnAmt));
 			rBody.MoveRotation(rot);
 		}
 	}
@@ -165,7 +165,7 @@ public class WalkingCreature : MonoBehaviour {
 		Vector3 raycastLoc = transform.position + transform.forward * movementSpeed * Time.deltaTime + transform.up*0.5f;
 
 		Gizmos.DrawWireSphere(raycastLoc, 0.1f);
-		Physics.Raycast(raycastLoc, raycastLoc.normalized * -1, out site, LayerMask.NameToLayer("Ground"));
+		Physics.Raycast(raycastLoc, raycastLoc.normalized * -1, out site, Mathf.Infinity, LayerMask.GetMask("Ground"));
 		raycastLoc = site.point;
 		Gizmos.DrawWireSphere(raycastLoc, 0.1f);
 	}

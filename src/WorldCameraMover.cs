@@ -96,7 +96,7 @@ public class WorldCameraMover : MonoBehaviour {
         else {
             ScrnVel.y = Mathf.MoveTowards(ScrnVel.y, 0, Time.deltaTime * 5);
         }
-        transform.position = Vector3.Lerp(transform.position, transform.position.normalized * (data.transform.position.magnitude + .2f), Time.deltaTime);
+        transform.position = Vector3.Lerp(transform.position, transform.position.normalized * (data.transform.position.magnitude + heightOffset), Time.deltaTime);
         transform.RotateAround(Vector3.zero, transform.right, ScrnVel.y * Time.deltaTime);
         transform.RotateAround(data.transform.position, data.transform.up, ScrnVel.x * Time.deltaTime);
         transform.LookAt(data.transform.position + (data.transform.up * data.heightOff * .5f), transform.position.normalized);

@@ -33,6 +33,9 @@ public class WorldTests
 		}
 	}
 
+	// The turn in degrees about up from forward a to forward b.
+	static float Yaw(Vector3 a, Vector3 b, Vector3 up) => MathF.Atan2(Vector3.Dot(Vector3.Cross(a, b), up), Vector3.Dot(a, b)) * Mathf.Rad2Deg;
+
 	static void Place(string name, Vector3 position, Vector3 forward)
 	{
 		At(name).position = position;
@@ -42,9 +45,14 @@ public class WorldTests
 	[Fact]
 	public void WalkerAlternatesStandingAndMovingOnTheGround()
 	{
-		Vector3 start = At("Walker").position;
-		float fastest = 0;
-		Frames(400, () => fastest = Math.Max(fastest, Get<Rigidbody>("Walker").velocity.magnitude));
+		Vector3 start = At("Walker").position, forward = At("Walker").forward;
+		float fastest = 0, left = 0, right = 0;
+		Frames(400, () =>
+		{
+			fastest = Math.Max(fastest, Get<Rigidbody>("Walker").velocity.magnitude);
+			float yaw = Yaw(forward, At("Walker").forward, At("Walker").up);
+			(left, right, forward) = (Math.Min(left, yaw), Math.Max(right, yaw), At("Walker").forward);
+		});
 		Assert.Contains("Begin Stand False", screen.ToString());
 		Assert.Contains("BeginMoveFalse", screen.ToString());
 		Assert.Contains("Walker animator Walking True\n", screen.ToString());
@@ -53,6 +61,7 @@ public class WorldTests
 		Assert.InRange(fastest, 0.5f, 2.2f);
 		Assert.True((At("Walker").position - start).magnitude > 1);
 		Assert.InRange((At("Walker").position - At("Ground").position).magnitude, 10.25f, 10.35f);
+		Assert.Equal((-1.2f, 1.2f), (MathF.Round(left, 2), MathF.Round(right, 2)));
 	}
 
 	[Fact]
@@ -61,9 +70,16 @@ public class WorldTests
 		Place("Walker", new Vector3(0, 4.83f, 9.56f), new Vector3(0, -1, 0.45f));
 		Get<WalkingCreature>("Walker").StandingTime = Vector2.zero;
 		Get<WalkingCreature>("Walker").MovingTime = new Vector2(100, 100);
-		Vector3 start = At("Walker").position;
-		Frames(800, () => Assert.True(Ground(At("Walker").position) > 9.9f));
+		Vector3 start = At("Walker").position, forward = At("Walker").forward;
+		float turn = 0;
+		Frames(800, () =>
+		{
+			Assert.True(Ground(At("Walker").position) > 9.9f);
+			turn = Math.Max(turn, Math.Abs(Yaw(forward, At("Walker").forward, At("Walker").up)));
+			forward = At("Walker").forward;
+		});
 		Assert.True((At("Walker").position - start).magnitude > 1);
+		Assert.Equal(1.2f, turn, 2);
 	}
 
 	[Fact]
@@ -85,9 +101,16 @@ public class WorldTests
 		Get<SwimmingCreature>("Swimmer").MovingTime = new Vector2(100, 100);
 		Get<SwimmingCreature>("Swimmer").SwimTrail = null;
 		Get<SwimmingCreature>("Swimmer").splash = null;
-		Vector3 start = At("Swimmer").position;
-		Frames(600, () => Assert.True(Ground(At("Swimmer").position) <= 10));
+		Vector3 start = At("Swimmer").position, forward = At("Swimmer").forward;
+		float turn = 0;
+		Frames(600, () =>
+		{
+			Assert.True(Ground(At("Swimmer").position) <= 10);
+			turn = Math.Max(turn, Yaw(forward, At("Swimmer").forward, At("Swimmer").up));
+			forward = At("Swimmer").forward;
+		});
 		Assert.True((At("Swimmer").position - start).magnitude > 1);
+		Assert.Equal(0.9f, turn, 2);
 		Assert.DoesNotContain("particles", screen.ToString());
 	}
 
@@ -102,6 +125,7 @@ public class WorldTests
 			Assert.True(Get<Rigidbody>("Flyer").velocity.magnitude <= 4.21f);
 		});
 		Assert.True((At("Flyer").position - start).magnitude > 5);
+		Assert.True(Math.Abs(At("Flyer").position.y) > 0.5f);
 		Assert.Contains("Flyer animator Walking True\n", screen.ToString());
 	}
 
@@ -124,10 +148,14 @@ public class WorldTests
 		Run("wait 5");
 		Assert.Equal("REEF GLIDER", display.species.text);
 		Transform cam = At("Main Camera");
-		At("Swimmer").position = cam.position + cam.right * 50 + cam.forward * 5;
-		Run("wait 1");
-		Assert.Null(display.curData);
-		Assert.Equal("", display.species.text + display.creator.text + display.info.text);
+		foreach ((float right, float ahead) in new[] { (50f, 5f), (-8f, 5f), (0f, -5f) })
+		{
+			display.SetData(Get<CreatureData>("Swimmer"));
+			At("Swimmer").position = cam.position + cam.right * right + cam.forward * ahead;
+			Run("wait 1");
+			Assert.Null(display.curData);
+			Assert.Equal("", display.species.text + display.creator.text + display.info.text);
+		}
 	}
 
 	[Fact]
@@ -188,9 +216,12 @@ public class WorldTests
 	[Fact]
 	public void PlantPlacerSetsAPlantOnTheGroundFacingTheCentre()
 	{
-		Transform plant = UnityEngine.Object.Instantiate(Get<PlantSpawner>("Plants").plant, new Vector3(3, 14, 2), Quaternion.identity).transform;
+		GameObject prefab = Get<PlantSpawner>("Plants").plant;
+		Transform plant = UnityEngine.Object.Instantiate(prefab, new Vector3(3, 14, 2), Quaternion.identity).transform;
+		Transform far = UnityEngine.Object.Instantiate(prefab, new Vector3(9, 42, 6), Quaternion.identity).transform;
+		Transform overWalker = UnityEngine.Object.Instantiate(prefab, At("Walker").position * 1.2f, Quaternion.identity).transform;
 		Run("wait 1");
-		Assert.Equal(10, (plant.position - At("Ground").position).magnitude, 3);
+		Assert.All(new[] { plant, far, overWalker }, p => Assert.Equal(10, (p.position - At("Ground").position).magnitude, 3));
 		Assert.Equal(1, Vector3.Dot(plant.forward, -plant.position.normalized), 4);
 		plant.rotation = Quaternion.identity;
 		Run("wait 1");
@@ -242,5 +273,6 @@ public class WorldTests
 		Assert.Contains("at (0.00, 0.00, 0.00) radius 10.00 RGBA(0.000, 0.000, 1.000, 1.000)", s);
 		Assert.Contains("at (0.00, 0.00, 0.00) radius 20.00 RGBA(1.000, 1.000, 1.000, 1.000)", s);
 		Assert.Equal(4, s.Split("radius 0.10").Length - 1);
+		Assert.Contains("at (0.00, 11.00, 0.00) radius 0.10", s);
 	}
 }

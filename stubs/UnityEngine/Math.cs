@@ -114,7 +114,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI;
+		public const float Deg2Rad = MathF.PI / 180, Rad2Deg = 180 / MathF.PI, Infinity = float.PositiveInfinity;
 		public static float Abs(float f) => MathF.Abs(f);
 		public static float Sign(float f) => f >= 0 ? 1 : -1;
 		public static float Clamp(float value, float min, float max) => MathF.Max(min, MathF.Min(max, value));

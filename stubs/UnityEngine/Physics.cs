@@ -64,6 +64,7 @@ namespace UnityEngine
 	{
 		public static readonly string[] layers = "Default,TransparentFX,Ignore Raycast,,Water,UI".Split(',').Concat(new string[26]).ToArray();
 		public static int NameToLayer(string layerName) => Array.IndexOf(layers, layerName);
+		public static int GetMask(params string[] layerNames) => layerNames.Sum(n => 1 << NameToLayer(n));
 	}
 
 	public static class Physics
@@ -75,11 +76,11 @@ namespace UnityEngine
 			Engine.objects.Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null).ToList().ForEach(r => r.Step(Time.deltaTime));
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = ~0)
 		{
 			hitInfo = default;
 			Vector3 d = direction.normalized;
-			foreach (SphereCollider s in Colliders())
+			foreach (SphereCollider s in Colliders().Where(s => (layerMask & 1 << s.gameObject.layer) != 0))
 			{
 				Vector3 oc = origin - s.transform.position;
 				float b = Vector3.Dot(oc, d), c = Vector3.Dot(oc, oc) - s.radius * s.radius;
