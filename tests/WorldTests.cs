@@ -33,8 +33,21 @@ public class WorldTests
 		}
 	}
 
-	// The turn in degrees about up from forward a to forward b.
-	static float Yaw(Vector3 a, Vector3 b, Vector3 up) => MathF.Atan2(Vector3.Dot(Vector3.Cross(a, b), up), Vector3.Dot(a, b)) * Mathf.Rad2Deg;
+	// Runs n frames like Frames and gives the creature's turn about its up in each, in degrees.
+	static float[] Turns(string name, int n, Action check)
+	{
+		float[] turns = new float[n];
+		Transform t = At(name);
+		Vector3 forward = t.forward;
+		int i = 0;
+		Frames(n, () =>
+		{
+			check();
+			turns[i++] = MathF.Atan2(Vector3.Dot(Vector3.Cross(forward, t.forward), t.up), Vector3.Dot(forward, t.forward)) * Mathf.Rad2Deg;
+			forward = t.forward;
+		});
+		return turns;
+	}
 
 	static void Place(string name, Vector3 position, Vector3 forward)
 	{
@@ -45,14 +58,9 @@ public class WorldTests
 	[Fact]
 	public void WalkerAlternatesStandingAndMovingOnTheGround()
 	{
-		Vector3 start = At("Walker").position, forward = At("Walker").forward;
-		float fastest = 0, left = 0, right = 0;
-		Frames(400, () =>
-		{
-			fastest = Math.Max(fastest, Get<Rigidbody>("Walker").velocity.magnitude);
-			float yaw = Yaw(forward, At("Walker").forward, At("Walker").up);
-			(left, right, forward) = (Math.Min(left, yaw), Math.Max(right, yaw), At("Walker").forward);
-		});
+		Vector3 start = At("Walker").position;
+		float fastest = 0;
+		float[] turns = Turns("Walker", 400, () => fastest = Math.Max(fastest, Get<Rigidbody>("Walker").velocity.magnitude));
 		Assert.Contains("Begin Stand False", screen.ToString());
 		Assert.Contains("BeginMoveFalse", screen.ToString());
 		Assert.Contains("Walker animator Walking True\n", screen.ToString());
@@ -61,7 +69,7 @@ public class WorldTests
 		Assert.InRange(fastest, 0.5f, 2.2f);
 		Assert.True((At("Walker").position - start).magnitude > 1);
 		Assert.InRange((At("Walker").position - At("Ground").position).magnitude, 10.25f, 10.35f);
-		Assert.Equal((-1.2f, 1.2f), (MathF.Round(left, 2), MathF.Round(right, 2)));
+		Assert.Equal((-1.2f, 1.2f), (MathF.Round(turns.Min(), 2), MathF.Round(turns.Max(), 2)));
 	}
 
 	[Fact]
@@ -70,16 +78,10 @@ public class WorldTests
 		Place("Walker", new Vector3(0, 4.83f, 9.56f), new Vector3(0, -1, 0.45f));
 		Get<WalkingCreature>("Walker").StandingTime = Vector2.zero;
 		Get<WalkingCreature>("Walker").MovingTime = new Vector2(100, 100);
-		Vector3 start = At("Walker").position, forward = At("Walker").forward;
-		float turn = 0;
-		Frames(800, () =>
-		{
-			Assert.True(Ground(At("Walker").position) > 9.9f);
-			turn = Math.Max(turn, Math.Abs(Yaw(forward, At("Walker").forward, At("Walker").up)));
-			forward = At("Walker").forward;
-		});
+		Vector3 start = At("Walker").position;
+		float[] turns = Turns("Walker", 800, () => Assert.True(Ground(At("Walker").position) > 9.9f));
 		Assert.True((At("Walker").position - start).magnitude > 1);
-		Assert.Equal(1.2f, turn, 2);
+		Assert.Equal(1.2f, turns.Max(Math.Abs), 2);
 	}
 
 	[Fact]
@@ -101,16 +103,10 @@ public class WorldTests
 		Get<SwimmingCreature>("Swimmer").MovingTime = new Vector2(100, 100);
 		Get<SwimmingCreature>("Swimmer").SwimTrail = null;
 		Get<SwimmingCreature>("Swimmer").splash = null;
-		Vector3 start = At("Swimmer").position, forward = At("Swimmer").forward;
-		float turn = 0;
-		Frames(600, () =>
-		{
-			Assert.True(Ground(At("Swimmer").position) <= 10);
-			turn = Math.Max(turn, Yaw(forward, At("Swimmer").forward, At("Swimmer").up));
-			forward = At("Swimmer").forward;
-		});
+		Vector3 start = At("Swimmer").position;
+		float[] turns = Turns("Swimmer", 600, () => Assert.True(Ground(At("Swimmer").position) <= 10));
 		Assert.True((At("Swimmer").position - start).magnitude > 1);
-		Assert.Equal(0.9f, turn, 2);
+		Assert.Equal(0.9f, turns.Max(), 2);
 		Assert.DoesNotContain("particles", screen.ToString());
 	}
 
