@@ -33,13 +33,12 @@ public class PlantSpawner : MonoBehaviour
 
 		foreach(Vector3 point in patchPoints)
 		{
-			Vector3 p = point;
 			// A zero point marks a sample that fell at or below minAltitude, so it is skipped.
-			if (p == Vector3.zero)
+			if (point == Vector3.zero)
 			{
 				continue;
 			}
-			GameObject p1 = Instantiate(plant, p , Quaternion.identity);
+			GameObject p1 = Instantiate(plant, point, Quaternion.identity);
 			p1.transform.LookAt(Vector3.zero);
 			p1.transform.RotateAround(p1.transform.position, p1.transform.position.normalized, UnityEngine.Random.Range(0, 360f));
 			p1.transform.parent = transform;

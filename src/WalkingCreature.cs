@@ -113,7 +113,6 @@ public class WalkingCreature : MonoBehaviour {
 			// every step while the probe stays over water.
 			turnMult = 5;
 
-			Vector3 movingOuttaWater = Vector3.Dot(transform.position.normalized, rBody.velocity.normalized) * transform.position.normalized;
 			rBody.velocity = Vector3.zero;
 		}
 		else if (rBody.velocity.magnitude < movementSpeed)
