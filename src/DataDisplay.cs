@@ -33,8 +33,8 @@ public class DataDisplay : MonoBehaviour
 	{
 		if (curData != null)
 		{
-			Vector3 temp = Camera.main.WorldToViewportPoint(curData.transform.position);
-			if (temp.x < 0 || temp.x > 1 || temp.y < 0 || temp.y > 1 || temp.z < 0)
+			Vector3 viewportPoint = Camera.main.WorldToViewportPoint(curData.transform.position);
+			if (viewportPoint.x < 0 || viewportPoint.x > 1 || viewportPoint.y < 0 || viewportPoint.y > 1 || viewportPoint.z < 0)
 			{
 				curData = null;
 			}

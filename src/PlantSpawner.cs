@@ -38,11 +38,11 @@ public class PlantSpawner : MonoBehaviour
 			{
 				continue;
 			}
-			GameObject p1 = Instantiate(plant, point, Quaternion.identity);
-			p1.transform.LookAt(Vector3.zero);
-			p1.transform.RotateAround(p1.transform.position, p1.transform.position.normalized, UnityEngine.Random.Range(0, 360f));
-			p1.transform.parent = transform;
-			p1.transform.localScale *= UnityEngine.Random.Range(0.9f, 1.1f);
+			GameObject newPlant = Instantiate(plant, point, Quaternion.identity);
+			newPlant.transform.LookAt(Vector3.zero);
+			newPlant.transform.RotateAround(newPlant.transform.position, newPlant.transform.position.normalized, UnityEngine.Random.Range(0, 360f));
+			newPlant.transform.parent = transform;
+			newPlant.transform.localScale *= UnityEngine.Random.Range(0.9f, 1.1f);
 		}
 	}
 
